@@ -45,9 +45,8 @@ namespace SetITHitWebDAVServerLicense
         {
             if (args.Name.StartsWith("ITHit.WebDAV.Server.Wizard", StringComparison.InvariantCultureIgnoreCase))
             {
-                // The wizard assembly is looked for in the directory of the assembly that
-                // triggered the resolve, so the dll must sit beside that file.
-                string path = Path.GetDirectoryName(new Uri(Assembly.GetCallingAssembly().EscapedCodeBase).LocalPath);
+                // The wizard dll is looked for beside this program.
+                string path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().EscapedCodeBase).LocalPath);
                 return System.Reflection.Assembly.LoadFrom(Path.Combine(path, "ITHit.WebDAV.Server.Wizard.dll"));
             }
 

@@ -48,6 +48,8 @@ public class ProgramTests
         var seen = new List<string>();
         Assert.Equal(0, Run(seen, "license"));
         Assert.Equal(new[] { "Registration wizard (stand-in)" }, seen);
+        // Main left the resolve handler on: a name that probing misses loads the dll beside the exe.
+        Assert.NotNull(Assembly.Load("ITHit.WebDAV.Server.Wizard.Localized"));
     }
 
     [Fact]
