@@ -41,13 +41,13 @@ namespace SetITHitWebDAVServerLicense
             return 0;
         }
 
-        private static System.Reflection.Assembly currentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
+        private static Assembly currentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
             if (args.Name.StartsWith("ITHit.WebDAV.Server.Wizard", StringComparison.InvariantCultureIgnoreCase))
             {
                 // The wizard dll is looked for beside this program.
                 string path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().EscapedCodeBase).LocalPath);
-                return System.Reflection.Assembly.LoadFrom(Path.Combine(path, "ITHit.WebDAV.Server.Wizard.dll"));
+                return Assembly.LoadFrom(Path.Combine(path, "ITHit.WebDAV.Server.Wizard.dll"));
             }
 
             // Returning null lets the runtime keep failing normally for every other unresolved
